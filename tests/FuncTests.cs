@@ -21,6 +21,9 @@ namespace Security.Tests
             Assert.Equal("a", obj.Name);
             Assert.False(BrivoNo.Func.SetField(ref obj, (object)"b"));
             Assert.Equal("a", obj.Name);
+            var pair = (Name: "", Count: 0);
+            Assert.True(BrivoNo.Func.SetField(ref pair, "c"));
+            Assert.Equal("c", pair.Name);
         }
 
         [Fact]
@@ -38,6 +41,9 @@ namespace Security.Tests
             Assert.DoesNotContain("secret", File.ReadAllText(path));
             Sample back = null;
             Assert.True(RALDATOR_FileIO.Func.LoadFiled(path, ref back));
+            // Refused before it is built: not from Sample's assemblies.
+            RALDATOR_FileIO.Func.SaveField(path, new System.Collections.Generic.LinkedList<int>());
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => RALDATOR_FileIO.Func.LoadFiled(path, ref back));
             File.Delete(path);
             Assert.Equal("secret", back.Name);
             Assert.Equal(3, back.Count);

@@ -22,7 +22,9 @@ namespace BrivoNo
                 // base or interface type never match.
                 if (vTemp[i].FieldType.Equals(typeof(T2)))
                 {
-                    vTemp[i].SetValue(ParCls, ChilCls);//设置子类变量值
+                    object boxed = ParCls; // a struct is set boxed, then copied back
+                    vTemp[i].SetValue(boxed, ChilCls);//设置子类变量值
+                    ParCls = (T1)boxed;
                     return true;
                 }
             }

@@ -5,6 +5,7 @@ namespace RALDATOR_StringControl
 {
     public static class Func
     {
+        [ThreadStatic]
         private static StringBuilder builder;
 
         public static string PlusStrings(params string[] strs)

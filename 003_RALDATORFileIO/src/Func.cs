@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Security.Cryptography;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace RALDATOR_FileIO
@@ -47,6 +51,7 @@ namespace RALDATOR_FileIO
                 return false;
 
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new TypeBinder<T>();
 
             RijndaelManaged rm = new RijndaelManaged();
             rm.KeySize = 128;
@@ -64,6 +69,43 @@ namespace RALDATOR_FileIO
                 }
             }
             return true;
+        }
+
+        // Binds only types of the core library and of the assemblies of T and its fields' types,
+        // so that a changed file can't make BinaryFormatter build any other type.
+        class TypeBinder<T> : SerializationBinder
+        {
+            static readonly HashSet<Type> seen = new HashSet<Type>();
+
+            static TypeBinder()
+            {
+                Add(typeof(object));
+                Add(typeof(T));
+            }
+
+            static void Add(Type t)
+            {
+                foreach (Type p in Parts(t))
+                    if (seen.Add(p) && p.Assembly != typeof(object).Assembly)
+                        for (Type b = p; b != null; b = b.BaseType)
+                            foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                                Add(f.FieldType);
+            }
+
+            static IEnumerable<Type> Parts(Type t)
+            {
+                return t.HasElementType ? Parts(t.GetElementType())
+                    : t.IsConstructedGenericType ? t.GetGenericArguments().SelectMany(Parts).Append(t.GetGenericTypeDefinition())
+                    : new[] { t };
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !Parts(type).All(p => seen.Any(s => s.Assembly == p.Assembly)))
+                    throw new SerializationException("Type not allowed: " + typeName);
+                return type;
+            }
         }
     }
 }
