@@ -15,15 +15,15 @@ namespace BrivoNo
         public static bool SetField<T1, T2>(ref T1 ParCls, T2 ChilCls)
         {
             // A null ParCls throws here.
-            FieldInfo[] vTemp = ParCls.GetType().GetFields();
-            for (int i = 0; i < vTemp.Length; i++)
+            FieldInfo[] fields = ParCls.GetType().GetFields();
+            for (int i = 0; i < fields.Length; i++)
             {
                 // Compares with the static type T2, not ChilCls's runtime type, so fields of a
                 // base or interface type never match.
-                if (vTemp[i].FieldType.Equals(typeof(T2)))
+                if (fields[i].FieldType.Equals(typeof(T2)))
                 {
                     object boxed = ParCls; // a struct is set boxed, then copied back
-                    vTemp[i].SetValue(boxed, ChilCls);//设置子类变量值
+                    fields[i].SetValue(boxed, ChilCls);//设置子类变量值
                     ParCls = (T1)boxed;
                     return true;
                 }

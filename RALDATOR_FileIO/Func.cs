@@ -31,7 +31,7 @@ namespace RALDATOR_FileIO
             {
                 using(Stream cs = new CryptoStream(fs, encryptor, CryptoStreamMode.Write))
                 {
-                    bf.Serialize(cs, (object)cls);
+                    bf.Serialize(cs, cls);
                     cs.Close();
                 }
             }
